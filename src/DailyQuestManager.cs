@@ -27,6 +27,9 @@ public class DailyQuestManager : MonoBehaviour
     /// </summary>
     public DateTime currentTime = new DateTime(1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc);
 
+    [SerializeField]
+    private string timeServerUrl = "http://api.time-service.example/v1/time";
+
     private void Start()
     {
         LoadDailyQuestData();
@@ -204,7 +207,7 @@ public class DailyQuestManager : MonoBehaviour
     /// </summary>
     public IEnumerator GetTimeServer()
     {
-        WWW getTime = new WWW("http://api.time-service.example/v1/time");
+        WWW getTime = new WWW(timeServerUrl);
         yield return getTime;
         JSONNode json = JSON.Parse(getTime.text);
         if (json["status"].AsInt == 1)

@@ -1,13 +1,9 @@
 using System;
-using GameState;
 using UnityEngine;
 using GameEvents;
-using PlayerState;
 using Common.Utilities;
-using Input = Common.Utilities.Input;
 using Publish;
 using Random = UnityEngine.Random;
-using AdsSystem;
 using Gameplay;
 
 public class GameInit : MonoBehaviour

@@ -1,11 +1,8 @@
-using GameState;
 using Gameplay;
-using Ultility;
 using GameEvents;
 using Common.Utilities;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
-using ScriptableObjectData;
 
 public class GameDataRestore : MonoBehaviour
 {

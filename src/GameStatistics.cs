@@ -1,7 +1,5 @@
 using System;
-using GameState;
 using Gameplay;
-using Ultility;
 using GameEvents;
 using Common.Utilities;
 using System.Runtime.Serialization;

@@ -7,8 +7,8 @@ using System.Xml;
 using System.Xml.Serialization;
 using UI.ScreenCover;
 using Services;
-using NotificationSamples;
 using System;
+using PushNotifications;
 
 /// <summary>
 /// Persistent singleton; duplicates made by later scene loads destroy themselves before loading
@@ -41,7 +41,11 @@ public class NotificationManager : MonoBehaviour
 
     void Start()
     {
-    
+        PushService.Init(appID, additionalData =>
+        {
+            GetKeyAndValue(additionalData);
+            SaveNotificationRewardData();
+        });
     }
 
     public void LoadNotificationRewarData()
@@ -127,6 +131,7 @@ public class NotificationManager : MonoBehaviour
 
     public void SendTag(string tag)
     {
+        PushService.SendTag(tag);
     }
 
     private void OnApplicationFocus(bool focusStatus)

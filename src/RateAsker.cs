@@ -65,5 +65,6 @@ public class RateAsker : MonoBehaviour
 
     public void RateGame()
     {
+        Application.OpenURL(url);
     }
 }

@@ -3,8 +3,6 @@ using System.Collections;
 using Common.Utilities;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using ScriptableObjectData;
-using PlayerState;
 
 namespace Gameplay
 {

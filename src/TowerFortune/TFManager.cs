@@ -115,7 +115,7 @@ namespace TowerFortune
         {
             if (!userData.currentItems.Exists(item => item.itemType == reward.itemType && item.GetId() == reward.GetId()))
             {
-                userData.currentItems.Add(reward);
+                userData.currentItems.Add(new Item { itemType = reward.itemType, id = reward.id, powerUp = reward.powerUp, value = reward.value });
             }
             else
             {

@@ -1,0 +1,9 @@
+public enum EDailyQuest
+{
+    KILLAGAME,
+    RUNAGAME,
+    KILLADAY,
+    KILLBOSS,
+    USESAVEME,
+    USEPOWERUP
+}

@@ -1,0 +1,6 @@
+public enum EMenuCanvas
+{
+    MainMenu,
+    MainCanvas,
+    TowerFortune
+}

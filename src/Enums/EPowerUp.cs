@@ -1,0 +1,6 @@
+public enum EPowerUp
+{
+    DUALGOLD,
+    DUALSCORE,
+    MAGNET
+}

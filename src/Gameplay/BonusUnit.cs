@@ -1,0 +1,7 @@
+namespace Gameplay
+{
+    [System.Serializable]
+    public class BonusUnit
+    {
+    }
+}

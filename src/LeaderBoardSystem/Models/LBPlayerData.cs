@@ -1,0 +1,7 @@
+namespace LeaderBoardSystem.Models
+{
+    [System.Serializable]
+    public class LBPlayerData
+    {
+    }
+}

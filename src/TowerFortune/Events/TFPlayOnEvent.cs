@@ -1,0 +1,6 @@
+namespace TowerFortune
+{
+    public class TFPlayOnEvent
+    {
+    }
+}

@@ -1,0 +1,41 @@
+// Stand-in for the Unity engine (UnityEngine.Input, UnityEngine.KeyCode): keys pressed by the host
+// (EngineHost.PressKey) are down during the next frame.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+        None = 0,
+        Backspace = 8,
+        Return = 13,
+        Escape = 27,
+        Space = 32,
+        UpArrow = 273,
+        DownArrow = 274,
+        RightArrow = 275,
+        LeftArrow = 276
+    }
+
+    public static class Input
+    {
+        static HashSet<KeyCode> queued = new HashSet<KeyCode>();
+        static HashSet<KeyCode> down = new HashSet<KeyCode>();
+
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+
+        internal static void Press(KeyCode key) { queued.Add(key); }
+
+        internal static void BeginFrame()
+        {
+            down = queued;
+            queued = new HashSet<KeyCode>();
+        }
+
+        internal static void Reset()
+        {
+            queued.Clear();
+            down.Clear();
+        }
+    }
+}

@@ -1,0 +1,39 @@
+// Stand-in for the Unity engine (UnityEngine.Time): simulated time; every frame lasts 0.02 s of
+// unscaled time and 0.02 * timeScale of game time.
+namespace UnityEngine
+{
+    public static class Time
+    {
+        internal const float FrameLength = 0.02f;
+        internal static double now;
+
+        public static float time { get { return (float)now; } }
+
+        public static float deltaTime { get; private set; }
+
+        public static float unscaledDeltaTime { get; private set; }
+
+        public static float timeScale { get; set; } = 1f;
+
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+
+        public static int frameCount { get; private set; }
+
+        internal static void Advance()
+        {
+            frameCount++;
+            unscaledDeltaTime = FrameLength;
+            deltaTime = FrameLength * timeScale;
+            now += deltaTime;
+        }
+
+        internal static void Reset()
+        {
+            now = 0;
+            deltaTime = unscaledDeltaTime = 0f;
+            timeScale = 1f;
+            fixedDeltaTime = 0.02f;
+            frameCount = 0;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for the Unity engine (UnityEngine.Random): Range (int max excluded, float max included), value, InitState.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        private static System.Random generator = new System.Random();
+
+        public static void InitState(int seed) { generator = new System.Random(seed); }
+
+        public static int Range(int minInclusive, int maxExclusive)
+        {
+            return minInclusive < maxExclusive ? generator.Next(minInclusive, maxExclusive) : minInclusive;
+        }
+
+        public static float Range(float minInclusive, float maxInclusive)
+        {
+            return minInclusive + (maxInclusive - minInclusive) * value;
+        }
+
+        public static float value { get { return (float)generator.Next(0, 16777217) / 16777216f; } }
+    }
+}
