@@ -125,6 +125,7 @@ public class GameplayScreensTests : GameplayTest
         Assert.StartsWith("150 ", lose.textGold.text);
         Assert.Equal(1150, Wallet.Gold);
         Assert.Equal(score, GameInit.Instance.GameDataManager.GameStatistics.TheLastScore);
+        Assert.Contains(Social.ReportedScores, r => r.Value == score);
         Assert.Contains(AnalyticsManager.Events, e => e.Name == "LogTimeEndGame");
         Seconds(2.2f);
         Assert.Equal(score, GameInit.Instance.GameDataManager.GameStatistics.HighScore);

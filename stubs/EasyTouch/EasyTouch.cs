@@ -6,8 +6,6 @@ public static class EasyTouch
 {
     public delegate void SwipeEndHandler(Gesture gesture);
 
-    public enum SwipeDirection { None, Left, Right, Up, Down }
-
     public static event SwipeEndHandler On_SwipeEnd;
 
     static EasyTouch()
@@ -25,6 +23,4 @@ public static class EasyTouch
 /// <summary>A finished swipe as the host describes it.</summary>
 public class Gesture
 {
-    public EasyTouch.SwipeDirection swipe;
-    public Vector2 swipeVector;
 }

@@ -10,14 +10,12 @@ namespace UnityEngine.Purchasing
 {
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable
+        NoProductsAvailable = 1
     }
 
     public enum PurchaseFailureReason

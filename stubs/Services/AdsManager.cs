@@ -16,9 +16,6 @@ namespace Services
         /// <summary>Host side: the placement of every video asked for, in order.</summary>
         public static IReadOnlyList<string> Placements => placements;
 
-        /// <summary>Host side: how many interstitial ads were asked to load.</summary>
-        public static int InterstitialLoads { get; private set; }
-
         /// <summary>Whether the last video shown was watched to its end.</summary>
         public static bool IsAdsEnded { get; private set; }
 
@@ -28,7 +25,6 @@ namespace Services
             {
                 VideoAvailable = true;
                 placements.Clear();
-                InterstitialLoads = 0;
                 IsAdsEnded = false;
             };
         }
@@ -59,7 +55,6 @@ namespace Services
 
         public static void LoadInterstitialAd()
         {
-            InterstitialLoads++;
         }
     }
 }

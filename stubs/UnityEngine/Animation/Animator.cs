@@ -1,20 +1,13 @@
 // Stand-in for the Unity engine (UnityEngine.Animator): no clips; records the states played and the triggers set.
-// Host/test side (not Unity's API): LastPlayedState, PlayedStates, IsTriggerSet.
+// Host/test side (not Unity's API): LastPlayedState, IsTriggerSet.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        [SerializeField] private float m_Speed = 1f;
         [System.NonSerialized] private List<int> played;
         [System.NonSerialized] private HashSet<int> triggers;
-
-        public float speed
-        {
-            get { return m_Speed; }
-            set { m_Speed = value; }
-        }
 
         public static int StringToHash(string name)
         {
@@ -26,17 +19,12 @@ namespace UnityEngine
             return (int)hash;
         }
 
-        public void Play(string stateName) { Play(StringToHash(stateName)); }
         public void Play(int stateNameHash) { Played.Add(stateNameHash); }
 
-        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
         public void SetTrigger(int id) { Triggers.Add(id); }
-        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
         public void ResetTrigger(int id) { Triggers.Remove(id); }
 
         public int LastPlayedState { get { return Played.Count > 0 ? Played[Played.Count - 1] : 0; } }
-        public IReadOnlyList<int> PlayedStates { get { return Played; } }
-        public bool IsTriggerSet(string name) { return IsTriggerSet(StringToHash(name)); }
         public bool IsTriggerSet(int id) { return Triggers.Contains(id); }
 
         private List<int> Played { get { return played ?? (played = new List<int>()); } }

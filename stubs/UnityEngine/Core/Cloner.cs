@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Transform parent, bool worldStays)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -33,8 +33,6 @@ namespace UnityEngine
                 t.localScale = s.lossyScale;
             }
             if (parent != null) t.SetParent(parent, worldStays);
-            if (position.HasValue) t.position = position.Value;
-            if (rotation.HasValue) t.rotation = rotation.Value;
             foreach (Object o in map.Values)
                 if (o is GameObject go)
                 {

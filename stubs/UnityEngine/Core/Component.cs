@@ -31,7 +31,5 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-
-        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
     }
 }

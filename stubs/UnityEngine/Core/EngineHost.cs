@@ -41,15 +41,15 @@ namespace UnityEngine
             }
             else
             {
-                Send(a, "OnCollisionEnter2D", new Collision2D(a, b));
-                Send(b, "OnCollisionEnter2D", new Collision2D(b, a));
+                Send(a, "OnCollisionEnter2D", new Collision2D(b));
+                Send(b, "OnCollisionEnter2D", new Collision2D(a));
             }
         }
 
         public static void EndContact(GameObject a, GameObject b)
         {
-            Send(a, "OnCollisionExit2D", new Collision2D(a, b));
-            Send(b, "OnCollisionExit2D", new Collision2D(b, a));
+            Send(a, "OnCollisionExit2D", new Collision2D(b));
+            Send(b, "OnCollisionExit2D", new Collision2D(a));
         }
 
         static void Send(GameObject go, string message, object arg)

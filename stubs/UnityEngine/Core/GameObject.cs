@@ -16,11 +16,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, false) { }
 
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         internal GameObject(string name, bool asset)
         {
             this.name = name;
@@ -99,17 +94,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return InChildren(typeof(T), includeInactive).Cast<T>().ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                if (!t.gameObject.ActiveChain) continue;
-                Component c = t.gameObject.GetComponent(typeof(T));
-                if (c != null) return (T)(object)c;
-            }
-            return default(T);
         }
 
         IEnumerable<Component> InChildren(Type type, bool includeInactive)

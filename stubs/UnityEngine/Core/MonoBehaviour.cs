@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Scheduler.Start(this, routine); }
 
-        public void StopCoroutine(Coroutine routine) { Scheduler.Stop(this, c => c == routine); }
-
         public void StopCoroutine(IEnumerator routine) { Scheduler.Stop(this, c => c.Root == routine); }
 
         public void StopAllCoroutines() { Scheduler.Stop(this, c => true); }

@@ -12,12 +12,6 @@ namespace UnityEngine
 
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 
-        public Vector2 anchoredPosition
-        {
-            get { return new Vector2(localPosition.x, localPosition.y); }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
-
         public Vector3 anchoredPosition3D
         {
             get { return localPosition; }

@@ -21,14 +21,12 @@ namespace UnityEngine
             texture.width = header[16] << 24 | header[17] << 16 | header[18] << 8 | header[19];
             texture.height = header[20] << 24 | header[21] << 16 | header[22] << 8 | header[23];
             if (!sprite) return texture;
-            return new Sprite { name = name, texture = texture, rect = new Rect(0f, 0f, texture.width, texture.height) };
+            return new Sprite { name = name, rect = new Rect(0f, 0f, texture.width, texture.height) };
         }
     }
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; internal set; }
-
         public Rect rect { get; internal set; }
     }
 }

@@ -11,8 +11,6 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; }
 
-        public static float unscaledDeltaTime { get; private set; }
-
         public static float timeScale { get; set; } = 1f;
 
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -22,7 +20,6 @@ namespace UnityEngine
         internal static void Advance()
         {
             frameCount++;
-            unscaledDeltaTime = FrameLength;
             deltaTime = FrameLength * timeScale;
             now += deltaTime;
         }
@@ -30,7 +27,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             now = 0;
-            deltaTime = unscaledDeltaTime = 0f;
+            deltaTime = 0f;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
             frameCount = 0;

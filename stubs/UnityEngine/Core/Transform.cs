@@ -23,8 +23,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-
         public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index) { return children[index]; }
@@ -83,16 +81,6 @@ namespace UnityEngine
         }
 
         public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (parentTransform == null) return;
-            List<Transform> list = parentTransform.children;
-            list.Remove(this);
-            list.Insert(System.Math.Max(0, System.Math.Min(index, list.Count)), this);
-        }
-
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         public Vector3 localPosition
         {
@@ -156,18 +144,6 @@ namespace UnityEngine
                 Vector3 p = parentTransform == null ? new Vector3(0f, 0f, 0f) : parentTransform.eulerAngles;
                 localAngles = new Vector3(value.x - p.x, value.y - p.y, value.z - p.z);
             }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return Quaternion.Euler(localEulerAngles); }
-            set { localEulerAngles = value.eulerAngles; }
-        }
-
-        public Quaternion rotation
-        {
-            get { return Quaternion.Euler(eulerAngles); }
-            set { eulerAngles = value.eulerAngles; }
         }
 
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }

@@ -21,19 +21,6 @@ namespace UnityEngine.Events
             calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            if (calls != null)
-            {
-                calls.RemoveAll(c => c == call);
-            }
-        }
-
-        public void RemoveAllListeners()
-        {
-            calls = null;
-        }
-
         public void Invoke()
         {
             if (calls == null)

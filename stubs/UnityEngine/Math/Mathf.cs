@@ -1,17 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine.Mathf): float maths helpers in Unity's forms.
-using System;
-
 namespace UnityEngine
 {
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-        public const float Deg2Rad = PI / 180f;
-        public const float Rad2Deg = 180f / PI;
-
-        public static float Min(float a, float b) { return a < b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }
-        public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
 
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }

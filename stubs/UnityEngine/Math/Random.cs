@@ -1,11 +1,9 @@
-// Stand-in for the Unity engine (UnityEngine.Random): Range (int max excluded, float max included), value, InitState.
+// Stand-in for the Unity engine (UnityEngine.Random): Range (int max excluded, float max included), value.
 namespace UnityEngine
 {
     public static class Random
     {
         private static System.Random generator = new System.Random();
-
-        public static void InitState(int seed) { generator = new System.Random(seed); }
 
         public static int Range(int minInclusive, int maxExclusive)
         {

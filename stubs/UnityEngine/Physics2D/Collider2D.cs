@@ -11,8 +11,6 @@ namespace UnityEngine
             get { return m_IsTrigger; }
             set { m_IsTrigger = value; }
         }
-
-        public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
     }
 
     public sealed class CircleCollider2D : Collider2D

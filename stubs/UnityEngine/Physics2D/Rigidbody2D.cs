@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Rigidbody2D, Physics2D, ForceMode2D, RigidbodyType2D): a body moved by its
+// Stand-in for the Unity engine (UnityEngine.Rigidbody2D, Physics2D, RigidbodyType2D): a body moved by its
 // velocity each fixed step, with gravity on dynamic bodies; no collision solving (the host delivers contacts).
 using System;
 
@@ -11,12 +11,6 @@ namespace UnityEngine
         Static = 2
     }
 
-    public enum ForceMode2D
-    {
-        Force = 0,
-        Impulse = 1
-    }
-
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0f, -9.81f);
@@ -25,7 +19,6 @@ namespace UnityEngine
     public sealed class Rigidbody2D : Component
     {
         [SerializeField] private RigidbodyType2D m_BodyType;
-        [SerializeField] private float m_Mass = 1f;
         [SerializeField] private float m_GravityScale = 1f;
         [SerializeField] private bool m_Simulated = true;
         [NonSerialized] private Vector2 linearVel;
@@ -36,50 +29,16 @@ namespace UnityEngine
             set { linearVel = value; }
         }
 
-        public RigidbodyType2D bodyType
-        {
-            get { return m_BodyType; }
-            set
-            {
-                m_BodyType = value;
-                if (value == RigidbodyType2D.Static)
-                {
-                    linearVel = Vector2.zero;
-                }
-            }
-        }
-
         public bool isKinematic
         {
             get { return m_BodyType == RigidbodyType2D.Kinematic; }
-            set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        }
-
-        public float mass
-        {
-            get { return m_Mass; }
-            set { m_Mass = value; }
+            set { m_BodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         }
 
         public float gravityScale
         {
             get { return m_GravityScale; }
             set { m_GravityScale = value; }
-        }
-
-        public bool simulated
-        {
-            get { return m_Simulated; }
-            set { m_Simulated = value; }
-        }
-
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
-        {
-            if (m_BodyType != RigidbodyType2D.Dynamic || !m_Simulated)
-            {
-                return;
-            }
-            linearVel += mode == ForceMode2D.Impulse ? force / m_Mass : force * Time.fixedDeltaTime / m_Mass;
         }
 
         internal static void Simulate(float dt)

@@ -9,7 +9,6 @@ namespace UnityEngine
 
         public void Play(bool withChildren = true) { Set(withChildren, true); }
         public void Stop(bool withChildren = true) { Set(withChildren, false); }
-        public void Clear(bool withChildren = true) { }
 
         private void Set(bool withChildren, bool value)
         {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Canvas, CanvasGroup): UI root and group fade; record sorting and group flags.
+// Stand-in for the Unity engine (UnityEngine.Canvas, CanvasGroup): UI root and group fade; record sorting and alpha.
 namespace UnityEngine
 {
     public sealed class Canvas : Behaviour
@@ -22,25 +22,11 @@ namespace UnityEngine
     public sealed class CanvasGroup : Behaviour
     {
         [SerializeField] private float m_Alpha = 1f;
-        [SerializeField] private bool m_Interactable = true;
-        [SerializeField] private bool m_BlocksRaycasts = true;
 
         public float alpha
         {
             get { return m_Alpha; }
             set { m_Alpha = Mathf.Clamp01(value); }
-        }
-
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
-
-        public bool blocksRaycasts
-        {
-            get { return m_BlocksRaycasts; }
-            set { m_BlocksRaycasts = value; }
         }
     }
 }
