@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using Gameplay;
 using Gameplay.Character;
@@ -13,10 +12,8 @@ using UnityEngine.UI;
 /// Builds in code what the gameplay scene holds and loads it as Unity would after the menu booted
 /// GameInit: every object wakes at load, the hero is spawned by GameStateManager.
 /// </summary>
-public abstract class GameplayTest : GameTest, IDisposable
+public abstract class GameplayTest : LaunchedGameTest
 {
-    readonly TextWriter stdErr = Console.Error;
-    protected readonly StringWriter errors = new StringWriter();
     readonly List<GameObject> roots = new List<GameObject>();
 
     protected ComponentCacher cacher;
@@ -45,13 +42,6 @@ public abstract class GameplayTest : GameTest, IDisposable
         GameStateManager.onPlayerSpawned = p => { };
         ApplicationHandler.IsAllowBack = true;
         StickmanController.BladeNumber = 1;
-        Console.SetError(errors);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Console.SetError(stdErr);
-        Dispose();
     }
 
     protected StickmanController Hero { get { return cacher.StickmanController; } }
