@@ -1,33 +1,15 @@
 using System.IO;
 using DG.Tweening;
 using UnityEngine;
+using Common.Utilities;
 
 /// <summary>
 /// Plays the sound effects and keeps the player's settings, saved under persistentDataPath when
 /// the app loses focus or quits.
 /// </summary>
-public class SoundManager : MonoBehaviour
+public class SoundManager : Singleton<SoundManager>
 {
     private const string SETTING_FILE = "/gameSetting.json";
-
-    private static SoundManager instance;
-    public static SoundManager Instance
-    {
-        get
-        {
-            if (instance == null)
-            {
-                instance = FindObjectOfType<SoundManager>();
-                if (instance == null)
-                {
-                    var go = new GameObject("SoundManager");
-                    DontDestroyOnLoad(go);
-                    instance = go.AddComponent<SoundManager>();
-                }
-            }
-            return instance;
-        }
-    }
 
     public GameSettingData gameSettingData;
 
@@ -46,10 +28,6 @@ public class SoundManager : MonoBehaviour
 
     void Awake()
     {
-        if (instance == null)
-        {
-            instance = this;
-        }
         if (musicSource == null)
         {
             musicSource = gameObject.AddComponent<AudioSource>();
@@ -83,7 +61,7 @@ public class SoundManager : MonoBehaviour
     private void SaveGameSetting()
     {
         // A second manager holds a stale copy, so only the one callers use writes the file.
-        if (instance == this)
+        if (Instance == this)
         {
             File.WriteAllText(Application.persistentDataPath + SETTING_FILE, JsonUtility.ToJson(gameSettingData));
         }
