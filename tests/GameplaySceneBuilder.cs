@@ -82,6 +82,9 @@ public abstract class GameplayTest : LaunchedGameTest
     protected void LoadGameplay()
     {
         GameInit boot = GameInit.Instance;
+        roots.Clear();
+        foreach (System.Collections.IList list in new System.Collections.IList[] { skills, cooldowns, locks, cooldownTexts })
+            list.Clear();
         // Only what the gameplay scene logs counts: the boot's own complaints belong to the boot's tests.
         errors.GetStringBuilder().Clear();
         SceneManager.LoadScene("Gameplay");
@@ -206,12 +209,16 @@ public abstract class GameplayTest : LaunchedGameTest
         EngineHost.Step(20);
     }
 
-    protected void Pick(EGameplayItem item, float value)
+    /// <summary>The hero runs into a pickup.</summary>
+    protected GameObject Pick(EGameplayItem item, float value)
     {
-        var pickup = new GameObject("Item").AddComponent<GameplayItem>();
-        pickup.gameplayItem = item;
-        pickup.bonusValue = value;
-        pickup.InvokeGotItemEvent();
+        var pickup = new GameObject("Item");
+        pickup.AddComponent<CircleCollider2D>().isTrigger = true;
+        var gameplayItem = pickup.AddComponent<GameplayItem>();
+        gameplayItem.gameplayItem = item;
+        gameplayItem.bonusValue = value;
+        EngineHost.Contact(Hero.gameObject, pickup, true);
+        return pickup;
     }
 
     /// <summary>The save-me canvas's hide clip ends: its event runs and the clip leaves it inactive.</summary>

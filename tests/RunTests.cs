@@ -21,8 +21,8 @@ public class RunTests : GameplayTest
         Assert.Equal(HashAnim.hashShowCanvas, canvas.GetComponent<Animator>().LastPlayedState);
         float startX = Hero.transform.position.x;
         EngineHost.Step(50);
-        Assert.InRange(Hero.transform.position.x - startX, 8.5f, 9.5f);
-        Assert.InRange(cacher.PlayerScoreManager.DistanceRun, 8, 9);
+        Assert.InRange(Hero.transform.position.x - startX, 5.5f, 6.5f);
+        Assert.InRange(cacher.PlayerScoreManager.DistanceRun, 5, 6);
         Assert.Equal(Hero.transform.position.x + 3, cacher.CamFollow.transform.position.x, 3);
 
         jumpButton.onClick.Invoke();
@@ -113,6 +113,18 @@ public class RunTests : GameplayTest
         Seconds(0.6f);
         HitHero(1);
         Assert.Equal(ScriptableObjectData.MainCharacterData.Health - 1, cacher.PlayerHealth.CurrentHealth);
+    }
+
+    [Fact]
+    public void Pickups_OnlyTheHeroCollectsAndEachOnce()
+    {
+        LoadGameplay();
+        StartRun();
+        var gold = Pick(EGameplayItem.GOLD, 5);
+        EngineHost.Contact(Hero.gameObject, gold, true);
+        gold.SetActive(true);
+        EngineHost.Contact(ground, gold, true);
+        Assert.Equal(5, cacher.PlayerGoldManager.CollectedGold);
     }
 
     [Fact]
@@ -243,27 +255,36 @@ public class RunTests : GameplayTest
     }
 
     [Fact]
-    public void Background_GameplayShowsTheFirstBackAndStageChangesCycleSix()
+    public void Background_FollowsStageSwitchesAndPortalsInEveryRun()
     {
         var backs = GameInit.Instance.BackgroundManager;
-        Assert.Null(backs.currentActiveBack);
-        SceneManager.LoadScene("Gameplay");
-        Assert.Equal("Camera Back 1(Clone)", backs.currentActiveBack.name);
-        Assert.True(backs.currentActiveBack.GetComponent<Camera>().enabled);
-        Assert.Same(backs.transform, backs.currentActiveBack.transform.parent);
-        for (int i = 2; i <= 7; i++)
+        for (int run = 0; run < 2; run++)
         {
-            backs.SwitchBackgroundOnStageChange();
-            EngineHost.Step();
-            Assert.Equal("Camera Back " + (i == 7 ? 1 : i) + "(Clone)", backs.currentActiveBack.name);
-            Assert.Single(backs.GetComponentsInChildren<Camera>(true));
+            LoadGameplay();
+            StartRun();
+            var portal = new GameObject("Portal").AddComponent<GameStateInvoker>();
+            Assert.Equal("Camera Back 1(Clone)", backs.currentActiveBack.name);
+            Assert.Same(backs.transform, backs.currentActiveBack.transform.parent);
+            for (int stage = 2; stage <= 7; stage++)
+            {
+                portal.InvokeGameState((int)GameState.COMEINPORTAL);
+                portal.InvokeGameState((int)GameState.SWITCHSTAGE);
+                EngineHost.Step();
+                Assert.False(backs.currentActiveBack.GetComponent<Camera>().enabled);
+                portal.InvokeGameState((int)GameState.COMEOUTPORTAL);
+                Assert.Equal("Camera Back " + (stage == 7 ? 1 : stage) + "(Clone)", backs.currentActiveBack.name);
+                Assert.True(backs.currentActiveBack.GetComponent<Camera>().enabled);
+                Assert.Single(backs.GetComponentsInChildren<Camera>(true));
+            }
+            Assert.Equal(7, cacher.StageManager.CurrentStageData);
+            backs.ZoomInOnFinishBoss();
+            Seconds(1.1f);
+            Assert.Equal(3f, backs.currentActiveBack.GetComponent<Camera>().orthographicSize);
+            portal.InvokeGameState((int)GameState.SWITCHSTAGE);
+            SceneManager.LoadScene("Main");
+            Assert.Equal("Camera Back 1(Clone)", backs.currentActiveBack.name);
+            Assert.False(backs.currentActiveBack.GetComponent<Camera>().enabled);
         }
-        backs.ZoomInOnFinishBoss();
-        Seconds(1.1f);
-        Assert.Equal(3f, backs.currentActiveBack.GetComponent<Camera>().orthographicSize);
-        backs.SwitchBackgroundOnStageChange();
-        SceneManager.LoadScene("Main");
-        Assert.Equal("Camera Back 1(Clone)", backs.currentActiveBack.name);
-        Assert.False(backs.currentActiveBack.GetComponent<Camera>().enabled);
+        NoErrors();
     }
 }

@@ -42,6 +42,9 @@ namespace Gameplay
             switch (SceneManager.GetActiveScene().name)
             {
                 case "Gameplay":
+                    // The last gameplay scene's GameStateManager cleared its subscribers on destroy.
+                    GameStateManager.gameStateChanged -= GameStateCallback;
+                    GameStateManager.gameStateChanged += GameStateCallback;
                     if (currentActiveCam == null)
                         SetActiveSpecificBackground(0);
 

@@ -12,6 +12,18 @@ namespace Gameplay
         public float bonusValue = 1.0f;
 
         public static event GotItem gotItem;
+
+        /// <summary>
+        /// The hero's touch collects the item: the event is raised and the item is hidden, so it counts once.
+        /// </summary>
+        void OnTriggerEnter2D(Collider2D col)
+        {
+            if (col.CompareTag("Player"))
+            {
+                InvokeGotItemEvent();
+                gameObject.SetActive(false);
+            }
+        }
         
         public void InvokeGotItemEvent()
         {

@@ -78,6 +78,7 @@ namespace Gameplay
                     break;
                 case GameState.LOSE:
                     currentSpeed = 0;
+                    rigid.velocity = new Vector2(0, rigid.velocity.y);
                     break;
             }
         }

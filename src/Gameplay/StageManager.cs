@@ -3,7 +3,8 @@ using UnityEngine;
 namespace Gameplay
 {
     /// <summary>
-    /// Counts the stages of the run: the first stage is 1 and every SWITCHSTAGE moves to the next.
+    /// Counts the stages of the run: the first stage is 1 and every SWITCHSTAGE moves to the next
+    /// and switches the background.
     /// </summary>
     public class StageManager : MonoBehaviour
     {
@@ -22,7 +23,10 @@ namespace Gameplay
         void GameStateCallback(GameState state)
         {
             if (state == GameState.SWITCHSTAGE)
+            {
                 currentStageData++;
+                GameInit.Instance.BackgroundManager.SwitchBackgroundOnStageChange();
+            }
         }
 
         public int CurrentStageData

@@ -127,7 +127,7 @@ namespace UnityEngine
             Time.Advance();
             Input.BeginFrame();
             RunStarts();
-            if (Time.timeScale > 0f)
+            while (Time.TakeFixedStep())
             {
                 Broadcast("FixedUpdate");
                 Rigidbody2D.Simulate(Time.fixedDeltaTime);
