@@ -120,6 +120,7 @@ public class GameplayScreensTests : GameplayTest
         SaveMeHidden();
         Seconds(0.4f);
         Assert.True(lose.gameObject.activeSelf);
+        Assert.NotNull(lose.imageHero.sprite);
         Assert.Equal(score.ToString(), lose.textBaseScore.text);
         Assert.Equal(cacher.PlayerScoreManager.DistanceRun.ToString(), lose.textDistance.text);
         Assert.StartsWith("150 ", lose.textGold.text);

@@ -172,13 +172,15 @@ public class PopupAndUiTests : MenuSceneTest
         var loadingObject = Node("Loading Cover", null, false);
         var loading = loadingObject.AddComponent<LoadingCover>();
         var group = loadingObject.AddComponent<CanvasGroup>();
-        Set(loading, "loadingImage", Add<Image>("Loading Image", loadingObject.transform));
+        var image = Add<Image>("Loading Image", loadingObject.transform);
+        Set(loading, "loadingImage", image);
         Set(loading, "canvasGroup", group);
         var ranAt = -1f;
-        loading.ShowLoadingImage(() => ranAt = group.alpha);
+        loading.ShowLoadingImage(() => ranAt = group.alpha, 1);
         Assert.True(loadingObject.activeSelf);
         EngineHost.Step(22);
         Assert.Equal(1f, ranAt);
+        Assert.NotNull(image.sprite);
         EngineHost.Step(30);
         Assert.False(loadingObject.activeSelf);
         Assert.Equal(0f, group.alpha);

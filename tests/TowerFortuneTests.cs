@@ -132,6 +132,8 @@ public class TowerFortuneTests : MenuSceneTest
             Assert.True(Get<ParticleSystem>(tower, "winParticle").isPlaying);
             EngineHost.Step(45);
         }
+        // Floors 1 to 4 were dealt: past the unused floor 0, every list of the data is reached.
+        Assert.Equal(5, Manager.GetDatabase().FloorRewardList.Count);
         var collected = Manager.CurrentReward();
         var message = Popup<BasePopup>("MessagePopup");
         Assert.Equal("Congratulation!\n Claim Your Reward", message.GetComponentInChildren<Text>().text);
