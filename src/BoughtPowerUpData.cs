@@ -58,7 +58,7 @@ public class BoughtPowerUpData
     }
     public bool IsCarryPowerUp(EPowerUp powerUp)
     {
-        if (carryPowerUps.Contains(powerUp))
+        if (carryPowerUps != null && carryPowerUps.Contains(powerUp))
             return true;
 
         return false;

@@ -92,10 +92,11 @@ public class DailyQuestManager : MonoBehaviour
             // The binder limits which types the stored file may produce during deserialization.
             bnFormatter.Binder = new DailyQuestDataBinder();
 
-            FileStream fileStream = File.Open(Application.persistentDataPath + file, FileMode.Open);
-
-            dailyQuestData = (DailyQuestData)bnFormatter.Deserialize(fileStream);
-            fileStream.Close();
+            using (FileStream fileStream = File.Open(Application.persistentDataPath + file, FileMode.Open))
+            {
+                dailyQuestData = (DailyQuestData)bnFormatter.Deserialize(fileStream);
+                fileStream.Close();
+            }
         }
         else
         {
@@ -113,10 +114,10 @@ public class DailyQuestManager : MonoBehaviour
             SaveDailyQuestData();
     }
 
-        // Needs a non-empty listDailyQuest and an in-range CurrentDailyQuestID, or indexing
-        // throws.
+        // Past the last quest, as NextToDailyQuest leaves it, currentDailyQuest keeps its value.
         currentProgress = dailyQuestData.CurrentProgress;
-        currentDailyQuest = dailyQuestData.listDailyQuest[dailyQuestData.CurrentDailyQuestID].eDailyQuest;
+        if (dailyQuestData.CurrentDailyQuestID < dailyQuestData.listDailyQuest.Count)
+            currentDailyQuest = dailyQuestData.listDailyQuest[dailyQuestData.CurrentDailyQuestID].eDailyQuest;
     }
 
     private void SaveDailyQuestData()
@@ -202,15 +203,15 @@ public class DailyQuestManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Coroutine; currentTime is only valid after it completes. On a status other than 1 it falls
-    /// back to the device clock.
+    /// Coroutine; currentTime is only valid after it completes. On a status other than 1, or no
+    /// answer, it falls back to the device clock.
     /// </summary>
     public IEnumerator GetTimeServer()
     {
         WWW getTime = new WWW(timeServerUrl);
         yield return getTime;
         JSONNode json = JSON.Parse(getTime.text);
-        if (json["status"].AsInt == 1)
+        if (json != null && json["status"].AsInt == 1)
         {
             // The server value is seconds since the Unix epoch. Example: 86400 gives 1970-01-02
             // 00:00 UTC before conversion to local time.

@@ -21,9 +21,11 @@ public class SpinDataManager
         if (File.Exists(path))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(path, FileMode.Open);
-            spinData = (SpinData)bf.Deserialize(file);
-            file.Close();
+            using (FileStream file = File.Open(path, FileMode.Open))
+            {
+                spinData = (SpinData)bf.Deserialize(file);
+                file.Close();
+            }
         }
         else
         {

@@ -151,6 +151,10 @@ public class AppServicesTests : LaunchedGameTest
         AskTime(quests, ServeOnce("{\"status\":0,\"current_time\":86400}"));
 
         Assert.InRange((DateTime.Now - quests.currentTime).TotalSeconds, 0, 60);
+
+        quests.currentTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        AskTime(quests, ServeOnce(""));
+        Assert.InRange((DateTime.Now - quests.currentTime).TotalSeconds, 0, 60);
     }
 
     [Fact]
@@ -182,6 +186,12 @@ public class AppServicesTests : LaunchedGameTest
         quests.NextToDailyQuest();
         Assert.Equal(order[1], Current(quests));
         Assert.Equal(0, quests.CurrentProgress);
+
+        for (int i = 1; i < order.Count; i++)
+            quests.NextToDailyQuest();
+        quests = Restart().DailyQuestManager;
+        Assert.Equal(order.Count, quests.DailyQuestData.CurrentDailyQuestID);
+        Assert.Equal("", errors.ToString());
     }
 
     [Fact]

@@ -49,11 +49,17 @@ public abstract class LaunchedGameTest : GameTest, IDisposable
         return game;
     }
 
-    /// <summary>The player leaves the app (it saves on quit) and opens it again.</summary>
+    /// <summary>
+    /// The player leaves the app (it saves on quit) and opens it again, in a new process whose
+    /// singletons are not quitting.
+    /// </summary>
     protected static GameInit Restart()
     {
         Application.Quit();
         EngineHost.Reset();
+        foreach (Type type in typeof(GameInit).Assembly.GetTypes())
+            if (type.BaseType != null && type.BaseType.IsGenericType && type.BaseType.GetGenericTypeDefinition() == typeof(Singleton<>))
+                type.BaseType.GetField("applicationIsQuitting", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
         return Launch();
     }
 

@@ -179,6 +179,19 @@ public class RunTests : GameplayTest
     }
 
     [Fact]
+    public void Skill_ASecondSkillRestartsTheDurationIcon()
+    {
+        LoadGameplay();
+        StartRun();
+        Press(1);
+        Seconds(2);
+        Press(2);
+        Seconds(ScriptableObjectData.MainCharacterData.ListSkill[1].Duration);
+        Assert.True(durations.listIconDuration[0].skillIcon.gameObject.activeSelf);
+        Assert.False(Hero.exploseRebornEffect.enabled);
+    }
+
+    [Fact]
     public void Skill_EndingAfterDeathDoesNotBlast()
     {
         LoadGameplay();
@@ -207,6 +220,16 @@ public class RunTests : GameplayTest
         Assert.False(durations.listIconDuration[3].skillIcon.gameObject.activeSelf);
         Pick(EGameplayItem.GOLD, 5);
         Assert.Equal(15, cacher.PlayerGoldManager.CollectedGold);
+        NoErrors();
+    }
+
+    [Fact]
+    public void PowerUp_ASaveWithoutTheCarryListCarriesNothing()
+    {
+        Set(GameInit.Instance.GameDataManager.BoughtPowerUpData, "carryPowerUps", null);
+        Restart();
+        LoadGameplay();
+        Assert.False(doubleGold.gameObject.activeSelf);
         NoErrors();
     }
 

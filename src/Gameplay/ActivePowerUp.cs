@@ -101,6 +101,7 @@ namespace Gameplay
         {
             base.Activate();
             durationSkillManager.MakeDurationEffect(EGameplayItem.DUALGOLD, skillIcon,PowerUpValue, Deactivate);
+            playerGoldManager = ComponentCacher.Instance.PlayerGoldManager;
             playerGoldManager.RuntimeBonusFactor = 2f;
         }
 

@@ -71,6 +71,7 @@ public class DurationSkillManager : MonoBehaviour
 		{
 			case EGameplayItem.CHARACTERSKILL:
 				// Fixed slots: 0 character skill, 1 magnet, 2 double score, 3 double gold.
+				listIconDuration[0].durationTweener.Kill();
 				listIconDuration[0].skillIcon.sprite = skillIcon;
 				listIconDuration[0].durationCover.fillAmount = 0;
 				listIconDuration[0].skillIcon.gameObject.SetActive(true);

@@ -409,7 +409,7 @@ namespace Gameplay
         #region Jump
         /// <summary>
         /// Double jump rule: the first jump is a ground jump; if airborne without jump1, a
-        /// ground-strength jump is given but jumped1 stays false, so it can repeat.
+        /// ground-strength jump is given and counts as the first jump.
         /// </summary>
         public void Jump()
         {
@@ -428,6 +428,7 @@ namespace Gameplay
                 {
                     anim.SetTrigger(HashAnim.jump1HashAnim);
                     playerMovement.AddForceOnGroundJump();
+                    jumped1 = true;
                 }
                 else
                 {
@@ -449,8 +450,7 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// The run assignment is always overwritten by fallState below, so the state ends up as
-        /// fall even when grounded.
+        /// Grounded, the hero runs; otherwise it falls.
         /// </summary>
         public void SetStateOnEnable()
         {
@@ -459,7 +459,8 @@ namespace Gameplay
                 anim.SetTrigger(HashAnim.runHashAnim);
                 currentState = runState;
             }
-            currentState = fallState;
+            else
+                currentState = fallState;
 
             enabled = true;
         }

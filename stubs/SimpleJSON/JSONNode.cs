@@ -186,9 +186,11 @@ namespace SimpleJSON
 
     public static class JSON
     {
-        /// <summary>Parses JSON text; throws JsonException on malformed text.</summary>
+        /// <summary>Parses JSON text; no text gives null, malformed text throws JsonException.</summary>
         public static JSONNode Parse(string aJSON)
         {
+            if (string.IsNullOrEmpty(aJSON))
+                return null;
             using (var doc = JsonDocument.Parse(aJSON))
             {
                 return Build(doc.RootElement);

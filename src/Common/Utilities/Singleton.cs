@@ -12,8 +12,7 @@ namespace Common.Utilities
         {
             get
             {
-                // Any singleton's OnDestroy sets this static flag. From then on Instance returns
-                // null for every T.
+                // Set when the application quits. From then on Instance returns null for this T.
                 if (applicationIsQuitting)
                 {
                     return null;
@@ -47,7 +46,7 @@ namespace Common.Utilities
             }
         }
 
-        public void OnDestroy()
+        public void OnApplicationQuit()
         {
             applicationIsQuitting = true;
         }

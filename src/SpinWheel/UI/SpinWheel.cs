@@ -397,6 +397,7 @@ namespace SpinWheel.UI
                 yield return waitForSec;
             }
             EnableFreeChipTextCounter(false);
+            chipCost.SetActive(true);
         }
 
         private void EnableFreeChipTextCounter(bool isEnable)

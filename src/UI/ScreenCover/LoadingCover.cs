@@ -56,9 +56,8 @@ namespace UI.ScreenCover
             canvasGroup.DOFade(0, fadeDuration).OnComplete(() =>
             {
                 gameObject.SetActive(false);
-                // The sprite is cleared only for negative ids, and then loadingTexture is null
-                // because it was only loaded for positive ids.
-                if (loadingTextureId < 0)
+                // Only a hero sprite loaded above is cleared and unloaded.
+                if (loadingTexture != null)
                 {
                     loadingImage.sprite = null;
                     Resources.UnloadAsset(loadingTexture);
