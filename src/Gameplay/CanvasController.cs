@@ -21,9 +21,9 @@ public class CanvasController : MonoBehaviour
 	bool isShowing;
 
 	#region Public Event
-	public delegate void InvokeMenuCanvas(EGameplayCanvas canvas);
+	public delegate void InvokeGameplayCanvas(EGameplayCanvas canvas);
 
-	public static event InvokeMenuCanvas invokeGameplayCanvasEvent;
+	public static event InvokeGameplayCanvas invokeGameplayCanvasEvent;
 	#endregion
 	
 	void Awake()

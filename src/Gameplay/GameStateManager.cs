@@ -32,7 +32,7 @@ namespace Gameplay
         /// </summary>
         public static event GameStateChanged gameStateChanged;
         public static event SpeedyChanged speedyChanged;
-        public static Action<PlayerComponents> onPlayerSpawned = (PlayerComponents) => { };
+        public static Action<PlayerComponents> onPlayerSpawned = _ => { };
 
         void Awake()
         {

@@ -106,8 +106,8 @@ namespace Gameplay
             dieState = new StickmanDieState(this);
             runAttackState = new StickmanRunAttackState(this);
             jumpAttackState = new StickmanJumpAttackState(this);
-            // Subscribes to a static event; nothing shown unsubscribes, so the handler stays
-            // registered after this object is destroyed.
+            // Subscribes to a static event; this controller never unsubscribes, and
+            // GameStateManager.OnDestroy clears the event when the Gameplay scene unloads.
             GameStateManager.gameStateChanged += GameStateCallback;
             DoListenToTheSwipeEvent(true);
         }

@@ -81,15 +81,15 @@ namespace Common.Pooling {
             int key = objectPoolItem.poolItem.GetInstanceID();
             if (!pooler.ContainsKey(key))
             {
-                List<GameObject> b = new List<GameObject>();
+                List<GameObject> pooledObjects = new List<GameObject>();
                 // An initAmount of zero or below leaves an empty list, and the first request then
                 // adds one object.
                 for (int i = 0; i < objectPoolItem.initAmount; i++)
                 {
                     GameObject obj = Instantiate(objectPoolItem.poolItem);
-                    b.Add(obj);
+                    pooledObjects.Add(obj);
                 }
-                pooler[key] = b;
+                pooler[key] = pooledObjects;
             }
             // The list now exists, so this call cannot loop back here.
             return GetPooledObject(objectPoolItem);
