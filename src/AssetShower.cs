@@ -105,7 +105,7 @@ public class AssetShower : MonoBehaviour
                 break;
             case AssetId.STAMINA_ID:
                 // Stamina shows as a count out of a fixed maximum, for example 3/5.
-                txtAsset.text = GameInit.Instance.GameDataManager.PlayerInGameAsset.Stamina + "/" + 5;
+                txtAsset.text = GameInit.Instance.GameDataManager.PlayerInGameAsset.Stamina + "/" + GameConfig.MAX_STAMINA;
                 break;
             case AssetId.DOGBONE_ID:
                 txtAsset.text = GameInit.Instance.GameDataManager.PlayerInGameAsset.DogBoneMaterial.ToString();
@@ -124,7 +124,7 @@ public class AssetShower : MonoBehaviour
                 break;
             case AssetId.CHIP_ID:
                 // Chips show out of 10, for example 4/10.
-                txtAsset.text = GameInit.Instance.GameDataManager.PlayerInGameAsset.Chip + "/" + 10;
+                txtAsset.text = GameInit.Instance.GameDataManager.PlayerInGameAsset.Chip + "/" + GameConfig.MAX_CHIP;
                 break;
             case AssetId.GEM_ID:
                 txtAsset.text = GameInit.Instance.GameDataManager.PlayerInGameAsset.Gem.ToString();

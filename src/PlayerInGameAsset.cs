@@ -19,7 +19,7 @@ public class PlayerInGameAsset
     [OptionalField] private int chip;
     [OptionalField] private int gem;
 
-    public PlayerInGameAsset(int initGold = 1000,int initStamina = 5, int initChip = 10, bool initRemoveAds = false, int initGem = 100)
+    public PlayerInGameAsset(int initGold = GameConfig.INIT_GOLD,int initStamina = GameConfig.INIT_STAMINA, int initChip = GameConfig.INIT_CHIP, bool initRemoveAds = false, int initGem = GameConfig.INIT_GEM)
 	{
         gold = initGold;
         stamina = initStamina;
@@ -141,12 +141,12 @@ public class PlayerInGameAsset
 
     public void GetOfflineStamina(int value)
     {
-        if (stamina >= 5)
+        if (stamina >= GameConfig.MAX_STAMINA)
             return;
-        stamina = Mathf.Min(stamina + value, 5);
+        stamina = Mathf.Min(stamina + value, GameConfig.MAX_STAMINA);
         if(stamina < 0)
         {
-            stamina = 5;
+            stamina = GameConfig.MAX_STAMINA;
         }
     }
 

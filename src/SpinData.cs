@@ -22,7 +22,7 @@ public class SpinData
     public void InitData()
     {
         selectedSpinRewards = new List<SelectedSpinReward>();
-        availableRefresh = 5;
+        availableRefresh = GameConfig.MAX_SPIN_REFRESH;
     }
 
     public List<SelectedSpinReward> SelectedSpinRewards

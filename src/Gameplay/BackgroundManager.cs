@@ -26,7 +26,7 @@ namespace Gameplay
             SceneManager.sceneLoaded += SceneManagerOnSceneLoaded;
 
             // Check if active scene is GameScene to active backGround
-            if (SceneManager.GetActiveScene().name == "Gameplay")
+            if (SceneManager.GetActiveScene().name == GameScene.GAMEPLAY)
             {
                 // When the scene is already the gameplay scene at Awake, sceneLoaded will not
                 // cover it, so the background is created here.
@@ -37,11 +37,11 @@ namespace Gameplay
             }
         }
 
-        private void SceneManagerOnSceneLoaded(Scene arg0, LoadSceneMode loadSceneMode)
+        private void SceneManagerOnSceneLoaded(Scene scene, LoadSceneMode loadSceneMode)
         {
             switch (SceneManager.GetActiveScene().name)
             {
-                case "Gameplay":
+                case GameScene.GAMEPLAY:
                     // The last gameplay scene's GameStateManager cleared its subscribers on destroy.
                     GameStateManager.gameStateChanged -= GameStateCallback;
                     GameStateManager.gameStateChanged += GameStateCallback;

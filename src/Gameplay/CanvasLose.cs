@@ -66,7 +66,7 @@ public class CanvasLose : GameplayCanvas
 	
 	public void FinishGame ()
 	{
-		SceneManager.LoadScene("Main");
+		SceneManager.LoadScene(GameScene.MAIN);
 	}
 	protected override void InvokeCanvasCallback (EGameplayCanvas canvas)
 	{

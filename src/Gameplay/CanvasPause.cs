@@ -33,7 +33,7 @@ public class CanvasPause : GameplayCanvas
 	
 	public void Home()
 	{
-		SceneManager.LoadScene("Main");
+		SceneManager.LoadScene(GameScene.MAIN);
 		// Reset so the loaded scene does not start frozen at time scale 0.
 		Time.timeScale = 1;
 	}

@@ -446,7 +446,7 @@ namespace SpinWheel.UI
         public void OnBuyRefresh()
         {
             // 50 gems buy one refresh, which is then spent immediately by the call below.
-            int amountGem = 50;
+            int amountGem = GameConfig.SPIN_REFRESH_GEM_COST;
             if(GameInit.Instance.GameDataManager.PlayerInGameAsset.IsAssetAvailable(AssetId.GEM_ID, amountGem, true))
             {
                 GameInit.Instance.GameDataManager.PlayerInGameAsset.ModifyAsset(AssetId.GEM_ID, -amountGem, true);
@@ -460,8 +460,8 @@ namespace SpinWheel.UI
             // One refresh earned per full hour away, capped at 5; the timestamp only moves forward
             // when at least one was granted, so partial hours carry over.
             var totalSec = (System.DateTime.Now - GameInit.Instance.GameDataManager.GameStatistics.LastTimeEnterSpin).TotalSeconds;
-            double totalHour = totalSec / 3600;
-            int numberOfRefresh = totalHour > 5 ? 5 : (int)totalHour;
+            double totalHour = totalSec / GameConfig.SPIN_REFRESH_TIME;
+            int numberOfRefresh = totalHour > GameConfig.MAX_SPIN_REFRESH ? GameConfig.MAX_SPIN_REFRESH : (int)totalHour;
             if (numberOfRefresh > 0)
             {
                 GameInit.Instance.GameDataManager.SpinDataManager.ModifyAvailableRefesh(numberOfRefresh);

@@ -72,7 +72,7 @@ namespace Assets.Scripts.UI.Common.Popups
                 // "Prefabs/Popups/" plus the popup name; the popup is then centred on the main
                 // canvas.
                 rankRewardPopupRectTransform.SetParentAndResetTransform(GameMainCanvas.Instance);
-                rankRewardPopupRectTransform.localPosition = new Vector3(0f,0f,0f);
+                rankRewardPopupRectTransform.localPosition = Vector3.zero;
             }
             var rewardPopup = rankRewardPopupRectTransform.GetComponent<ShowRewardPopup>();
             ScreenCover.ShowUiElement(new UiElementShowUp(rankRewardPopupRectTransform));
@@ -90,7 +90,7 @@ namespace Assets.Scripts.UI.Common.Popups
             {
                 tfFirstPopupRectTransform = TrashMan.spawn(prefix_path + tfFirstPopupPath).GetComponent<RectTransform>();
                 tfFirstPopupRectTransform.SetParentAndResetTransform(GameMainCanvas.Instance);
-                tfFirstPopupRectTransform.localPosition = new Vector3(0f, 0f, 0f);
+                tfFirstPopupRectTransform.localPosition = Vector3.zero;
             }
             ScreenCover.ShowUiElement(new UiElementShowUp(tfFirstPopupRectTransform));
         }
@@ -105,7 +105,7 @@ namespace Assets.Scripts.UI.Common.Popups
             {
                 rewardPopupRectTransform = TrashMan.spawn(prefix_path + rewardPopupPath).GetComponent<RectTransform>();
                 rewardPopupRectTransform.SetParentAndResetTransform(GameMainCanvas.Instance);
-                rewardPopupRectTransform.localPosition = new Vector3(0f, 0f, 0f);
+                rewardPopupRectTransform.localPosition = Vector3.zero;
             }
             var rewardPopup = rewardPopupRectTransform.GetComponent<ShowRewardPopup>();
             ScreenCover.ShowUiElement(new UiElementShowUp(rewardPopupRectTransform));
@@ -127,7 +127,7 @@ namespace Assets.Scripts.UI.Common.Popups
             {
                 confirmPopupRectTransform = TrashMan.spawn(prefix_path + confirmPopupPath).GetComponent<RectTransform>();
                 confirmPopupRectTransform.SetParentAndResetTransform(GameMainCanvas.Instance);
-                confirmPopupRectTransform.localPosition = new Vector3(0f, 0f, 0f);
+                confirmPopupRectTransform.localPosition = Vector3.zero;
             }
             var popup = confirmPopupRectTransform.GetComponent<BasePopup>();
             ScreenCover.ShowUiElement(new UiElementShowUp(confirmPopupRectTransform));
@@ -145,7 +145,7 @@ namespace Assets.Scripts.UI.Common.Popups
             {
                 messagePopupRectTransform = TrashMan.spawn(prefix_path + messagePopupPath).GetComponent<RectTransform>();
                 messagePopupRectTransform.SetParentAndResetTransform(GameMainCanvas.Instance);
-                messagePopupRectTransform.localPosition = new Vector3(0f, 0f, 0f);
+                messagePopupRectTransform.localPosition = Vector3.zero;
             }
             var popup = messagePopupRectTransform.GetComponent<BasePopup>();
             ScreenCover.ShowUiElement(new UiElementShowUp(messagePopupRectTransform));
