@@ -26,20 +26,17 @@ namespace Gameplay
             // Pool sizes are fixed: 10, 8 and 5 of the three ground types.
             for (int i = 0; i < 10; i++)
             {
-                GameObject f = Instantiate(highGround1);
-                poolHighGround1.Add(f.transform);
+                poolHighGround1.Add(Instantiate(highGround1).transform);
             }
 
             for (int i = 0; i < 8; i++)
             {
-                GameObject f = Instantiate(highGround2);
-                poolHighGround2.Add(f.transform);
+                poolHighGround2.Add(Instantiate(highGround2).transform);
             }
 
             for (int i = 0; i < 5; i++)
             {
-                GameObject f = Instantiate(highGround3);
-                poolHighGround3.Add(f.transform);
+                poolHighGround3.Add(Instantiate(highGround3).transform);
             }
         }
     }

@@ -471,8 +471,7 @@ namespace Services
             {
                 try
                 {
-                    var meta = m_StoreController.products.WithID(iapPackKey[packName]).metadata;
-                    return meta;
+                    return m_StoreController.products.WithID(iapPackKey[packName]).metadata;
                 }
                 catch (Exception)
                 {

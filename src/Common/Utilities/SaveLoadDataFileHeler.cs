@@ -18,10 +18,8 @@ namespace Common.Utilities
             if (File.Exists(Application.persistentDataPath + storageFile))
             {
 
-                T data;
                 string json = File.ReadAllText(Application.persistentDataPath + storageFile);
-                data = JsonUtility.FromJson<T>(json);
-                return data;
+                return JsonUtility.FromJson<T>(json);
 
             }
             // A missing file gives null, so callers must handle it.

@@ -15,6 +15,6 @@ namespace UnityEngine
             return minInclusive + (maxInclusive - minInclusive) * value;
         }
 
-        public static float value { get { return (float)generator.Next(0, 16777217) / 16777216f; } }
+        public static float value { get { return generator.Next(0, 16777217) / 16777216f; } }
     }
 }
