@@ -65,7 +65,7 @@ public class AppServicesTests : LaunchedGameTest
 
     static NotificationRewardData Reward() { return NotificationManager.Instance.notificationRewardData; }
 
-    // Jobs
+    // Features
 
     [Fact]
     public void DailyQuests_TheServerTimeStartsTheDayAndProgressIsKept()

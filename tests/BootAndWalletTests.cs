@@ -79,7 +79,7 @@ public class BootAndWalletTests : LaunchedGameTest
         public void ReceiveResult(int resultCode) { results.Add(resultCode); }
     }
 
-    // Jobs
+    // Features
 
     [Fact]
     public void Boot_CreatesTheSavesAndStartsTheServices()
